@@ -7,8 +7,7 @@ public class CanvasController :GSSNetworkHandlerDelegate  {
 
 	/// <summary>
 	/// Shared with CheckSectionCollision. At 2 or 3 the arrow shows and the player may walk on; at
-	/// 2.1 or 3.1 that area's enemies are active. Being static, it keeps its value across scene
-	/// loads.
+	/// 2.1 or 3.1 that area's enemies are active. Awake sets it back to 1 at each scene load.
 	/// </summary>
 	public static float inGameSections=1f;
 	AudioSource audio;
@@ -35,6 +34,7 @@ public class CanvasController :GSSNetworkHandlerDelegate  {
 	{
 		slowMoCount = 0;
 		deathCount = 0;
+		inGameSections = 1f;
 
 		inGameSectionsCheck1 = false;
 		inGameSectionsCheck2 = false;
