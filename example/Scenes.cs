@@ -161,7 +161,7 @@ public static class Scenes
 		Make ("V_Bot", enemy.transform).AddComponent<SkinnedMeshRenderer> ();
 		var fighter = enemy.AddComponent<FighterEnemy> ();
 		HitBoxes (fighter);
-		fighter.enemyHealth = Make ("Fill", Make ("HealthBar", enemy.transform, new Vector3 (0, 2.2f, 0)).transform).AddComponent<Image> ();
+		fighter.enemyHealth = Make ("Fill", Inactive (Make ("HealthBar", enemy.transform, new Vector3 (0, 2.2f, 0))).transform).AddComponent<Image> ();
 		enemy.AddComponent<NavMeshAgent> ().stoppingDistance = .8f;
 		enemy.AddComponent<NavMeshMovement> ();
 		return enemy;

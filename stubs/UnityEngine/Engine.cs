@@ -9,8 +9,8 @@ namespace UnityEngine
 	/// Stands in for the animator controller, an asset: it keeps the parameters and one current
 	/// state. A bool set true enters the state of its name until it is set false; a trigger named
 	/// "…Trigger" enters the state of the rest of its name for one clip, any other trigger a state
-	/// that stays. Otherwise the state is "Movement". Each clip lasts 0.5 s of game time, shorter
-	/// than an enemy's second between attacks, so a fighter that is hit can strike back.
+	/// that stays. Otherwise the state is "Movement". Each clip lasts 0.3 s of game time, well within
+	/// an enemy's second between attacks, so a fighter that is hit can strike back.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -36,7 +36,7 @@ namespace UnityEngine
 		public void SetTrigger (string name)
 		{
 			if (name.EndsWith ("Trigger"))
-				Enter (name.Substring (0, name.Length - "Trigger".Length), Host.time + .5);
+				Enter (name.Substring (0, name.Length - "Trigger".Length), Host.time + .3);
 			else
 				Enter (name, double.PositiveInfinity);
 		}
