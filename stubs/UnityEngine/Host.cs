@@ -14,7 +14,7 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		public const float FrameTime = 0.02f;
+		const float FrameTime = 0.02f;
 
 		class Pending
 		{
@@ -44,7 +44,7 @@ namespace UnityEngine
 
 		public static void Register (string scene, Action build) => builders [scene] = build;
 
-		/// <summary>Starts afresh in the scene: time 0 at scale 1, its objects built, then Awake.</summary>
+		/// <summary>Starts afresh in the scene: time 0 at scale 1, its objects built, then Awake and Start.</summary>
 		public static void Start (string scene)
 		{
 			time = realTime = fixedTime = 0;
@@ -113,6 +113,7 @@ namespace UnityEngine
 			}
 			Time.deltaTime = FrameTime * Time.timeScale;
 			SendAll ("Update");
+			// A margin for the rounding of the float steps, far below one frame.
 			foreach (Pending p in pending.Where (p => p.due <= time + 1e-4).OrderBy (p => p.due).ToList ()) {
 				if (!pending.Remove (p))
 					continue;
@@ -122,7 +123,7 @@ namespace UnityEngine
 					Send (p.owner, p.method);
 			}
 			foreach (Object o in doomed.ToList ())
-				Forget (o is GameObject g ? g : o);
+				Forget (o);
 			doomed.Clear ();
 			if (sceneToLoad != null)
 				Load (sceneToLoad);
@@ -191,7 +192,7 @@ namespace UnityEngine
 		static readonly object missing = new object ();
 
 		/// <summary>Calls the script's method of that name if it has one; false if it has none.</summary>
-		public static bool Send (Component script, string message, params object[] args) => Call (script, message, args) != missing;
+		internal static bool Send (Component script, string message, params object[] args) => Call (script, message, args) != missing;
 
 		internal static object Call (Component script, string message, params object[] args)
 		{
