@@ -33,6 +33,8 @@ public static class Scenes
 	static void Level2 ()
 	{
 		GameObject arrow = Inactive (Make ("Arrow", null, new Vector3 (0, 2, 6)));
+		var groups = new GameObject[2][];
+		var containers = new GameObject[2][];
 		for (int section = 1; section <= 2; section++) {
 			GameObject trigger = Make ("SectionTrigger" + section, null, new Vector3 (0, 1, 10 * section - 2));
 			var box = trigger.AddComponent<BoxCollider> ();
@@ -40,13 +42,16 @@ public static class Scenes
 			box.size = new Vector3 (8, 2, 1);
 			trigger.AddComponent<CheckSectionCollision> ().arrow = arrow;
 			Make ("Tar" + section, null, trigger.transform.position);
+			// The containers before the trigger, and the enemies that wait beyond it.
+			groups [section - 1] = new GameObject[3];
+			containers [section - 1] = new GameObject[3];
+			for (int i = 0; i < 3; i++) {
+				containers [section - 1] [i] = Make ("Container " + section + "." + (i + 1), null, new Vector3 (2 * i - 2, 0, 10 * section - 3));
+				groups [section - 1] [i] = Inactive (Enemy ("Enemy " + (section + 1) + "." + (i + 1), new Vector3 (i - 1, 0, 10 * section + 2 + i)));
+			}
 		}
 		Enemy ("Enemy 1", new Vector3 (-1, 0, 4));
 		Enemy ("Enemy 2", new Vector3 (1, 0, 5));
-		GameObject[][] groups = new[] { 1, 2 }.Select (section => new[] { -1, 0, 1 }
-			.Select (x => Inactive (Enemy ("Enemy " + (section + 1) + "." + (x + 2), new Vector3 (x, 0, 10 * section + 3 + x)))).ToArray ()).ToArray ();
-		GameObject[][] containers = new[] { 1, 2 }.Select (section => new[] { -2, 0, 2 }
-			.Select (x => Make ("Container " + section + "." + (x / 2 + 2), null, new Vector3 (x, 0, 10 * section - 1))).ToArray ()).ToArray ();
 
 		GameObject player = Fighter ("Player", "Player", Vector3.zero, 0);
 		HitBoxes (player.AddComponent<Fighter> ());
