@@ -198,12 +198,13 @@ public static class Scenes
 	public static string Status ()
 	{
 		var parts = new List<string> { SceneManager.GetActiveScene ().name, "time scale " + Time.timeScale };
-		foreach (var (label, life) in new[] { ("player", "Player1Life (1)"), ("enemy", "Player2Life (1)") })
-			if (GameObject.Find (life))
-				parts.Add (label + " " + GameObject.Find (life).GetComponent<Image> ().fillAmount.ToString ("0.00"));
-		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag ("Enemy").Where (e => e.GetComponent<FighterEnemy> ()))
-			parts.Add (enemy.name + " " + enemy.GetComponent<FighterEnemy> ().enemyHealthAmount.ToString ("0.00")
-				+ (enemy.GetComponent<FighterEnemy> ().enemyHealth.transform.parent.gameObject.activeSelf ? " (bar shown)" : ""));
+		foreach (var (label, name) in new[] { ("player", "Player1Life (1)"), ("enemy", "Player2Life (1)") })
+			if (GameObject.Find (name) is GameObject life)
+				parts.Add (label + " " + life.GetComponent<Image> ().fillAmount.ToString ("0.00"));
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag ("Enemy"))
+			if (enemy.GetComponent<FighterEnemy> () is FighterEnemy fighter)
+				parts.Add (enemy.name + " " + fighter.enemyHealthAmount.ToString ("0.00")
+					+ (fighter.enemyHealth.transform.parent.gameObject.activeSelf ? " (bar shown)" : ""));
 		parts.Add ("deaths " + CanvasController.deathCount);
 		parts.Add ("section " + CanvasController.inGameSections);
 		parts.Add ("shown: " + string.Join (", ", panels.Where (name => GameObject.Find (name))));

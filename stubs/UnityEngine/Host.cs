@@ -141,12 +141,13 @@ namespace UnityEngine
 		/// <summary>On the fixed step where two colliders of different roots, one a trigger, start to overlap.</summary>
 		static void Contacts ()
 		{
-			var colliders = Active ().SelectMany (g => g.components.OfType<Collider> ()).ToList ();
+			var colliders = Physics.Colliders ().ToList ();
+			var boxes = colliders.Select (c => c.bounds).ToList ();
 			var now = new HashSet<(Collider, Collider)> ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders [i], b = colliders [j];
-					if ((a.isTrigger || b.isTrigger) && a.transform.root != b.transform.root && a.bounds.Intersects (b.bounds) && now.Add ((a, b)) && !touching.Contains ((a, b))) {
+					if ((a.isTrigger || b.isTrigger) && a.transform.root != b.transform.root && boxes [i].Intersects (boxes [j]) && now.Add ((a, b)) && !touching.Contains ((a, b))) {
 						foreach (MonoBehaviour script in a.gameObject.components.OfType<MonoBehaviour> ().ToList ())
 							Send (script, "OnTriggerEnter", b);
 						foreach (MonoBehaviour script in b.gameObject.components.OfType<MonoBehaviour> ().ToList ())

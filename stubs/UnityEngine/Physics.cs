@@ -72,7 +72,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		static IEnumerable<Collider> Colliders () => Host.Active ().SelectMany (g => g.components.OfType<Collider> ());
+		/// <summary>The colliders of the active objects of the loaded scene.</summary>
+		internal static IEnumerable<Collider> Colliders () => Host.Active ().SelectMany (g => g.components.OfType<Collider> ());
 
 		/// <summary>The colliders on the masked layers whose box lies within the radius of the point.</summary>
 		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask) =>
@@ -82,9 +83,11 @@ namespace UnityEngine
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit { distance = maxDistance };
-			foreach (Collider c in Colliders ())
-				if (!c.bounds.Contains (ray.origin) && c.bounds.IntersectRay (ray, out float distance) && distance <= hitInfo.distance)
+			foreach (Collider c in Colliders ()) {
+				Bounds box = c.bounds;
+				if (!box.Contains (ray.origin) && box.IntersectRay (ray, out float distance) && distance <= hitInfo.distance)
 					hitInfo = new RaycastHit { collider = c, distance = distance };
+			}
 			return hitInfo.collider != null;
 		}
 	}
