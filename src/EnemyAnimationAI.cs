@@ -16,12 +16,12 @@ public class EnemyAnimationAI : MonoBehaviour {
 	/// Static, so EnemyHitCollider can zero it on each landed hit and delay the enemy's
 	/// counterattack.
 	/// </summary>
-	public static float courtiuneTime;
+	public static float strikeTime;
 	/// <summary>
 	/// Seconds between enemy strikes. Once Level 1 sets it to 2, the static value stays for the
 	/// rest of the run.
 	/// </summary>
-	public static float courtiuneMaxTime = 3.0f;
+	public static float strikeMaxTime = 3.0f;
 	GameObject gameStartText;
 	GameObject playerHealth;
 
@@ -54,7 +54,7 @@ public class EnemyAnimationAI : MonoBehaviour {
 		playerHealth.GetComponent<Image> ().fillAmount = 1;
 		if (PlayerPrefs.GetInt ("Level") == 1) 
 		{
-			courtiuneMaxTime = 2;
+			strikeMaxTime = 2;
 			gameObject.transform.position = GameObject.Find ("SecondPos").transform.position;
 		}
 	}
@@ -62,7 +62,7 @@ public class EnemyAnimationAI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		courtiuneTime = courtiuneTime + Time.deltaTime;
+		strikeTime = strikeTime + Time.deltaTime;
 		if (runAnimCheck)
 		{
 			enemyAnim.SetBool ("Run", true);
@@ -73,9 +73,9 @@ public class EnemyAnimationAI : MonoBehaviour {
 			if (AnimationController.hitEnemyCheck == false)
 			{
 				print ("Enemey can hit");
-				if (courtiuneTime > courtiuneMaxTime) {
+				if (strikeTime > strikeMaxTime) {
 					HitAnimation ();
-					courtiuneTime = 0.0f;
+					strikeTime = 0.0f;
 				}
 			}
 		}

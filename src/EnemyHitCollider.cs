@@ -75,7 +75,7 @@ public class EnemyHitCollider : MonoBehaviour {
 
 				// Restarting the enemy's attack timer keeps it from countering right after being
 				// hit.
-				EnemyAnimationAI.courtiuneTime = 0;
+				EnemyAnimationAI.strikeTime = 0;
 				AnimationController.hitEnemyCheck = false;
 				Invoke ("InvokeHitChecks", 0.2f);
 			

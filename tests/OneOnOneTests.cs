@@ -23,9 +23,9 @@ public class OneOnOneTests
 	public void EnemyStrikesOnItsTimerOutsideHitWindowsAndSlowsTimePastThirty ()
 	{
 		PlayerPrefs.SetInt ("Level", 0);
-		EnemyAnimationAI.courtiuneMaxTime = 3;
+		EnemyAnimationAI.strikeMaxTime = 3;
 		Game.Start ("Level1");
-		EnemyAnimationAI.courtiuneTime = 0;
+		EnemyAnimationAI.strikeTime = 0;
 		Host.Run (2.9f);
 		Assert.Equal (1, Fill ("Player1Life (1)"));
 		Host.Run (.2f);
@@ -37,14 +37,14 @@ public class OneOnOneTests
 		Assert.Null (GameObject.Find ("GameStartText"));
 
 		Scenes.Press ("Player", "Punch1ButtonPressed");
-		EnemyAnimationAI.courtiuneTime = 5;
+		EnemyAnimationAI.strikeTime = 5;
 		Host.Run (.6f);
 		Assert.Equal (.99f, Fill ("Player1Life (1)"), 4);
 		Host.Run (.2f);
 		Assert.Equal (.98f, Fill ("Player1Life (1)"), 4);
 
 		PlayerPrefs.SetInt ("slowMo", 31);
-		EnemyAnimationAI.courtiuneTime = 5;
+		EnemyAnimationAI.strikeTime = 5;
 		Host.Frame ();
 		Assert.Equal (.1f, Time.timeScale);
 		Host.Run (9.5f);
@@ -57,7 +57,7 @@ public class OneOnOneTests
 		PlayerPrefs.SetInt ("Level", 1);
 		Scenes.Press ("Canvas", "RestartButtonPressed");
 		Assert.Equal (GameObject.Find ("SecondPos").transform.position, GameObject.Find ("Enemy").transform.position);
-		EnemyAnimationAI.courtiuneTime = 0;
+		EnemyAnimationAI.strikeTime = 0;
 		Host.Run (2.1f);
 		Assert.Equal (.99f, Fill ("Player1Life (1)"), 4);
 		Assert.Empty (Host.errors);
@@ -83,7 +83,7 @@ public class OneOnOneTests
 		Assert.True (enemy.GetBool ("Punch1Hit"));
 		Assert.Equal (.99f, Fill ("Player2Life (1)"), 4);
 		Assert.True (GameObject.Find ("Enemy").GetComponent<AudioSource> ().isPlaying);
-		Assert.True (EnemyAnimationAI.courtiuneTime < .2f);
+		Assert.True (EnemyAnimationAI.strikeTime < .2f);
 		Assert.Equal (2, PlayerPrefs.GetInt ("slowMo"));
 		MovePlayer (Vector3.zero);
 		MovePlayer (handInFront);
