@@ -6,7 +6,7 @@ public class EnemyAnimationAI : MonoBehaviour {
 
 	List<string> animList = new List<string>();
 	int index;
-	public static string name;
+	public static string strikeName;
 	public static bool runAnimCheck;
 	System.Random rand = new System.Random ();
 	Animator enemyAnim;
@@ -38,7 +38,7 @@ public class EnemyAnimationAI : MonoBehaviour {
 		enemyAnim = GetComponent<Animator> ();
 		runAnimCheck = false;
 		hitPlayerCheck = false;
-		name = string.Empty;
+		strikeName = string.Empty;
 
 		Invoke ("HideGameStartText", 4);
 	}
@@ -83,14 +83,14 @@ public class EnemyAnimationAI : MonoBehaviour {
 
 	void InvokeHitChecks()
 	{
-		enemyAnim.SetBool (name, false);
+		enemyAnim.SetBool (strikeName, false);
 	}
 
 	void HitAnimation()
 	{
 		index = rand.Next (animList.Count);
-		name = animList [index];
-		enemyAnim.SetBool (name, true);
+		strikeName = animList [index];
+		enemyAnim.SetBool (strikeName, true);
 		Invoke ("InvokeHitChecks",0.2f);
 		transform.LookAt (GameObject.Find ("Player").transform);
 		hitPlayerCheck = true;
