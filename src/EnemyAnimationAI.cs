@@ -5,7 +5,6 @@ using UnityEngine.UI;
 public class EnemyAnimationAI : MonoBehaviour {
 
 	List<string> animList = new List<string>();
-	int index;
 	public static string strikeName;
 	public static bool runAnimCheck;
 	System.Random rand = new System.Random ();
@@ -88,8 +87,7 @@ public class EnemyAnimationAI : MonoBehaviour {
 
 	void HitAnimation()
 	{
-		index = rand.Next (animList.Count);
-		strikeName = animList [index];
+		strikeName = animList [rand.Next (animList.Count)];
 		enemyAnim.SetBool (strikeName, true);
 		Invoke ("InvokeHitChecks",0.2f);
 		transform.LookAt (GameObject.Find ("Player").transform);
