@@ -29,9 +29,9 @@ public class AnimationController : MonoBehaviour {
 			hitEnemyCheck = true;
 			// Bools clear at 0.7 s and the joystick returns at 1 s, so movement stays locked for
 			// 0.3 s after the hit window closes.
-			Invoke("SetAnimatorVaribalesFalse",0.7f);
-			DInvokeJoystickControl ();
-			Invoke ("InvokeJoystickControl",1f);
+			Invoke("SetAnimatorVariablesFalse",0.7f);
+			DisableJoystickControl ();
+			Invoke ("EnableJoystickControl",1f);
 			// Each attack adds to the slowMo count in PlayerPrefs. The enemy scripts switch to
 			// slow motion once it passes 30.
 			PlayerPrefs.SetInt ("slowMo",PlayerPrefs.GetInt ("slowMo")+1);
@@ -45,9 +45,9 @@ public class AnimationController : MonoBehaviour {
 			anim.SetBool ("Punch2", true);
 			buttonClickedName = "Punch2";
 			hitEnemyCheck = true;
-			Invoke ("SetAnimatorVaribalesFalse", 0.7f);
-			DInvokeJoystickControl ();
-			Invoke ("InvokeJoystickControl",1f);
+			Invoke ("SetAnimatorVariablesFalse", 0.7f);
+			DisableJoystickControl ();
+			Invoke ("EnableJoystickControl",1f);
 		}
 	}
 
@@ -59,9 +59,9 @@ public class AnimationController : MonoBehaviour {
 			buttonClickedName = "Punch3";
 			hitEnemyCheck = true;
 			// Punch3's hit window is shorter: 0.5 s instead of 0.7 s.
-			Invoke("SetAnimatorVaribalesFalse",0.5f);
-			DInvokeJoystickControl ();
-			Invoke ("InvokeJoystickControl",1f);
+			Invoke("SetAnimatorVariablesFalse",0.5f);
+			DisableJoystickControl ();
+			Invoke ("EnableJoystickControl",1f);
 		}
 	}
 
@@ -72,9 +72,9 @@ public class AnimationController : MonoBehaviour {
 			anim.SetBool ("Kick1", true);
 			buttonClickedName = "Kick1";
 			hitEnemyCheck = true;
-			Invoke("SetAnimatorVaribalesFalse",0.7f);
-			DInvokeJoystickControl ();
-			Invoke ("InvokeJoystickControl",1f);
+			Invoke("SetAnimatorVariablesFalse",0.7f);
+			DisableJoystickControl ();
+			Invoke ("EnableJoystickControl",1f);
 		}
 	}
 
@@ -85,9 +85,9 @@ public class AnimationController : MonoBehaviour {
 			anim.SetBool ("Kick2", true);
 			buttonClickedName = "Kick2";
 			hitEnemyCheck = true;
-			Invoke("SetAnimatorVaribalesFalse",0.7f);
-			DInvokeJoystickControl ();
-			Invoke ("InvokeJoystickControl",1f);
+			Invoke("SetAnimatorVariablesFalse",0.7f);
+			DisableJoystickControl ();
+			Invoke ("EnableJoystickControl",1f);
 		}
 	}
 
@@ -98,9 +98,9 @@ public class AnimationController : MonoBehaviour {
 			anim.SetBool ("Kick3", true);
 			buttonClickedName = "Kick3";
 			hitEnemyCheck = true;
-			Invoke("SetAnimatorVaribalesFalse",0.7f);
-			DInvokeJoystickControl ();
-			Invoke ("InvokeJoystickControl",1.0f);
+			Invoke("SetAnimatorVariablesFalse",0.7f);
+			DisableJoystickControl ();
+			Invoke ("EnableJoystickControl",1.0f);
 		}
 	}
 	/// <summary>
@@ -112,9 +112,9 @@ public class AnimationController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets the animator varibales false.
+	/// Sets the animator variables false.
 	/// </summary>
-	void SetAnimatorVaribalesFalse()
+	void SetAnimatorVariablesFalse()
 	{
 		// Clears all six at once, whichever was set, and closes the window in which a hit counts.
 		anim.SetBool ("Punch1", false);
@@ -127,14 +127,14 @@ public class AnimationController : MonoBehaviour {
 	}
 
 
-	void InvokeJoystickControl()
+	void EnableJoystickControl()
 	{
 		// Looks the joystick up by name on every call. It throws if no "playerjoystick" with
 		// EasyJoystick exists.
 		GameObject.Find ("playerjoystick").GetComponent<EasyJoystick> ().enableXaxis = true;
 		GameObject.Find ("playerjoystick").GetComponent<EasyJoystick> ().enableYaxis = true;
 	}
-	void DInvokeJoystickControl()
+	void DisableJoystickControl()
 	{
 		GameObject.Find ("playerjoystick").GetComponent<EasyJoystick> ().enableXaxis = false;
 		GameObject.Find ("playerjoystick").GetComponent<EasyJoystick> ().enableYaxis = false;
