@@ -54,16 +54,16 @@ public class FighterEnemy : MonoBehaviour {
 			activeDeactiveCheck = true;
 			// Hides the mesh at each half second and shows it at each whole second, which gives
 			// ten blink steps over the 5 s before destruction.
-			Invoke ("ActiveDeactiveGameObject", 0.5f);
-			Invoke ("ActiveDeactiveGameObject1", 1f);
-			Invoke ("ActiveDeactiveGameObject", 1.5f);
-			Invoke ("ActiveDeactiveGameObject1", 2);
-			Invoke ("ActiveDeactiveGameObject", 2.5f);
-			Invoke ("ActiveDeactiveGameObject1", 3);
-			Invoke ("ActiveDeactiveGameObject", 3.5f);
-			Invoke ("ActiveDeactiveGameObject1", 4);
-			Invoke ("ActiveDeactiveGameObject", 4.5f);
-			Invoke ("ActiveDeactiveGameObject1", 5);
+			Invoke ("HideMesh", 0.5f);
+			Invoke ("ShowMesh", 1f);
+			Invoke ("HideMesh", 1.5f);
+			Invoke ("ShowMesh", 2);
+			Invoke ("HideMesh", 2.5f);
+			Invoke ("ShowMesh", 3);
+			Invoke ("HideMesh", 3.5f);
+			Invoke ("ShowMesh", 4);
+			Invoke ("HideMesh", 4.5f);
+			Invoke ("ShowMesh", 5);
 		}
 
 		if (hideEnemyHealthAmount > 0) {
@@ -264,12 +264,12 @@ public class FighterEnemy : MonoBehaviour {
 		}
 	}
 
-	void ActiveDeactiveGameObject () {
+	void HideMesh () {
 		print (gameObject.transform.FindChild ("V_Bot").gameObject.name);
 		gameObject.transform.FindChild ("V_Bot").gameObject.GetComponent<SkinnedMeshRenderer> ().enabled = false;
 	}
 
-	void ActiveDeactiveGameObject1 () {
+	void ShowMesh () {
 		print (gameObject.transform.FindChild ("V_Bot").gameObject.name);
 		gameObject.transform.FindChild ("V_Bot").gameObject.GetComponent<SkinnedMeshRenderer> ().enabled = true;
 	}
