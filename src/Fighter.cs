@@ -137,42 +137,42 @@ public class Fighter : MonoBehaviour {
 	/// spheres is damaged once for each.
 	/// </summary>
 	void LaunchAttack (Collider other, Collider other2, string layerMaskName, int reactionNumber) {
-		Collider[] hits = Physics.OverlapSphere (other.bounds.center, .2f, LayerMask.GetMask(layerMaskName));
-		Collider[] hits1 = Physics.OverlapSphere (other2.bounds.center, .2f, LayerMask.GetMask(layerMaskName));
-		Collider[] hits2 = new Collider[hits.Length + hits1.Length];
-		System.Array.Copy (hits, hits2, hits.Length);
+		Collider[] firstHits = Physics.OverlapSphere (other.bounds.center, .2f, LayerMask.GetMask(layerMaskName));
+		Collider[] secondHits = Physics.OverlapSphere (other2.bounds.center, .2f, LayerMask.GetMask(layerMaskName));
+		Collider[] allHits = new Collider[firstHits.Length + secondHits.Length];
+		System.Array.Copy (firstHits, allHits, firstHits.Length);
 		// Places the second sphere's results after the first in the joined array.
-		System.Array.Copy (hits1, 0, hits2, hits.Length, hits1.Length);         
-		for (int i = 0; i < hits2.Length; i++) {
-			if (hits2 [i].transform.root.tag == "Enemy") {
+		System.Array.Copy (secondHits, 0, allHits, firstHits.Length, secondHits.Length);         
+		for (int i = 0; i < allHits.Length; i++) {
+			if (allHits [i].transform.root.tag == "Enemy") {
 
-				if (hits2 [i].transform.root.gameObject.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("Movement")) {
-					print (hits2 [i].name + " " + hits2 [i].transform.root.name);
-					hits2 [i].transform.root.gameObject.GetComponent<Animator> ().SetInteger ("ReactionNumber", reactionNumber);
-					hits2 [i].transform.root.gameObject.GetComponent<Animator> ().SetTrigger ("ReactionTrigger");
+				if (allHits [i].transform.root.gameObject.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("Movement")) {
+					print (allHits [i].name + " " + allHits [i].transform.root.name);
+					allHits [i].transform.root.gameObject.GetComponent<Animator> ().SetInteger ("ReactionNumber", reactionNumber);
+					allHits [i].transform.root.gameObject.GetComponent<Animator> ().SetTrigger ("ReactionTrigger");
 					Invoke ("ResetReactionNumber", 0.1f);
-					hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().hideEnemyHealthAmount = 5;
+					allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().hideEnemyHealthAmount = 5;
 					if (CanvasController.inGameSections == 1f) {
-						hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.04f;
+						allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.04f;
 					} else {
-						hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.02f;
+						allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.02f;
 					}
-					hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealth.fillAmount = hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount;
+					allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealth.fillAmount = allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount;
 
 					audio.Play ();
-				} else if (hits2 [i].transform.root.gameObject.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsTag ("HitTag")) {
-					print (hits2 [i].name + " " + hits2 [i].transform.root.name);
-					hits2 [i].transform.root.gameObject.GetComponent<Animator> ().SetTrigger ("ActionToReaction");
-					hits2 [i].transform.root.gameObject.GetComponent<Animator> ().SetInteger ("ReactionNumber", reactionNumber);
-					hits2 [i].transform.root.gameObject.GetComponent<Animator> ().SetTrigger ("ReactionTrigger");
+				} else if (allHits [i].transform.root.gameObject.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsTag ("HitTag")) {
+					print (allHits [i].name + " " + allHits [i].transform.root.name);
+					allHits [i].transform.root.gameObject.GetComponent<Animator> ().SetTrigger ("ActionToReaction");
+					allHits [i].transform.root.gameObject.GetComponent<Animator> ().SetInteger ("ReactionNumber", reactionNumber);
+					allHits [i].transform.root.gameObject.GetComponent<Animator> ().SetTrigger ("ReactionTrigger");
 					Invoke ("ResetReactionNumber", 0.1f);
-					hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().hideEnemyHealthAmount = 5;
+					allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().hideEnemyHealthAmount = 5;
 					if (CanvasController.inGameSections == 1f) {
-						hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.04f;
+						allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.04f;
 					} else {
-						hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.02f;
+						allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount -= 0.02f;
 					}
-					hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealth.fillAmount = hits2 [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount;
+					allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealth.fillAmount = allHits [i].transform.root.gameObject.GetComponent<FighterEnemy> ().enemyHealthAmount;
 
 					audio.Play ();
 				}
