@@ -281,12 +281,10 @@ public class Fighter : MonoBehaviour {
 	/// </summary>
 	public void LookAtEnemy () {
 		if (GameObject.FindGameObjectWithTag ("Enemy")) {
-			GameObject[] gos;
-			gos = GameObject.FindGameObjectsWithTag ("Enemy");
 			Transform closest = null;
 			float distance = Mathf.Infinity;
 			Vector3 position = transform.position;
-			foreach (GameObject go in gos) {
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag ("Enemy")) {
 				Vector3 diff = go.transform.position - position;
 				float curDistance = diff.sqrMagnitude;
 				if (curDistance < distance) {
@@ -294,7 +292,7 @@ public class Fighter : MonoBehaviour {
 					distance = curDistance;
 				}
 			}
-			gameObject.transform.LookAt (closest.transform);
+			gameObject.transform.LookAt (closest);
 		}
 	}	
 }
